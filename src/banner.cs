@@ -1,0 +1,60 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+/// <summary>
+/// Shows a single top smart banner for the whole app run; the static flag keeps later scene loads
+/// from creating another.
+/// </summary>
+public class banner : MonoBehaviour
+{
+
+    BannerView bannerView;
+
+    public string unitID;
+
+    private bool riprovato;
+
+    private bool fatto;
+
+    static bool fattoPrimaVolta=false;
+
+    void Awake()
+    {
+
+        if (!fattoPrimaVolta)
+        {
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            bannerNormale();
+            fattoPrimaVolta = true;
+            
+        }
+    }
+    void bannerNormale()
+    {
+        string ida= unitID;
+        bannerView = new BannerView(ida, AdSize.SmartBanner, AdPosition.Top);
+        AdRequest request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
+        bannerView.Show();
+    }
+   
+
+    /// <summary>
+    /// Retries the load at most once. Nothing shown attaches this handler to the banner's failure
+    /// event.
+    /// </summary>
+    void BannerView_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
+    {
+
+        if (!riprovato)
+        {
+
+            bannerNormale();
+            riprovato = true;
+
+        }
+
+    }
+
+
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections;
+
+public class ingrandisciScritta : MonoBehaviour {
+
+    /// <summary>
+    /// Pops the text in from zero to full size in 0.5 s, holds it, then shrinks and hides it at
+    /// about 1.5 s.
+    /// </summary>
+    void Start()
+    {
+
+        StartCoroutine("aspe");
+        GetComponent<RectTransform>().localScale = new Vector2(0f, 0f);
+        iTween.ScaleTo(gameObject, new Vector3(1f, 1f, 1f), 0.5f);
+
+    }
+    IEnumerator aspe()
+    {
+
+        yield return new WaitForSeconds(1f);
+        iTween.ScaleTo(this.gameObject, Vector3.zero, 0.5f);
+        yield return new WaitForSeconds(0.5f);
+        // Waits out the 0.5 s shrink before deactivating so the tween can finish.
+        this.gameObject.SetActive(false);
+
+    }
+	
+}
