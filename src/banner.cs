@@ -33,6 +33,7 @@ public class banner : MonoBehaviour
     {
         string ida= unitID;
         bannerView = new BannerView(ida, AdSize.SmartBanner, AdPosition.Top);
+        bannerView.OnAdFailedToLoad += BannerView_OnAdFailedToLoad;
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
         bannerView.Show();
@@ -40,8 +41,7 @@ public class banner : MonoBehaviour
    
 
     /// <summary>
-    /// Retries the load at most once. Nothing shown attaches this handler to the banner's failure
-    /// event.
+    /// Retries the load at most once; bannerNormale attaches it to the banner's failure event.
     /// </summary>
     void BannerView_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
     {

@@ -1,0 +1,57 @@
+// The start: activates Play Games and signs in, loads the first scene, then runs the frames as the
+// typed commands on standard input ask (see README.md).
+using System;
+using System.Globalization;
+using GooglePlayGames;
+using UnityEngine;
+
+public static class Gioco {
+
+	public static void Avvia() {
+		PlayGamesPlatform.Activate();
+		Social.localUser.Authenticate((bool riuscito) => Motore.Mostra("Play Games: " + (riuscito ? "signed in" : "not signed in")));
+		Scene.Registra();
+		Motore.Carica("logo");
+	}
+
+	static void Main() {
+		Avvia();
+		string riga;
+		while (!Motore.uscito && (riga = Console.ReadLine()) != null) {
+			Comando(riga);
+		}
+	}
+
+	public static void Comando(string riga) {
+		string[] p = riga.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string cosa = p.Length == 0 ? string.Empty : p[0];
+		if (cosa == "wait" && p.Length == 2 && float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float secondi)) {
+			for (int i = 0; i < Math.Round(secondi * 60f) && !Motore.uscito; i++) {
+				Motore.Passo();
+			}
+		} else if (cosa == "tap" && p.Length == 1) {
+			Motore.Tocca();
+			Motore.Passo();
+		} else if (cosa == "back" && p.Length == 1) {
+			Motore.Tasto(KeyCode.Escape);
+			Motore.Passo();
+		} else if (cosa == "click" && p.Length == 2) {
+			Motore.Clicca(p[1]);
+			Motore.Passo();
+		} else if (cosa == "look" && p.Length == 1) {
+			Console.Write(Motore.Schermo());
+		} else if (cosa == "store" && (p.Length == 2 && p[1] == "close" || p.Length == 3 && int.TryParse(p[2], out int n) && n >= 0 && n < 11 && (p[1] == "buy" || p[1] == "play"))) {
+			if (Scene.negozio == null || !Scene.negozio.gameObject.activeInHierarchy) {
+				Console.WriteLine("the store is not open");
+			} else if (p[1] == "close") {
+				Scene.negozio.chiudiShop();
+			} else if (p[1] == "buy") {
+				Scene.negozio.compraOsetta(int.Parse(p[2]));
+			} else {
+				Scene.negozio.playMusica(int.Parse(p[2]));
+			}
+		} else if (cosa != string.Empty) {
+			Console.WriteLine("commands: wait S | tap | click NAME | back | store buy N | store play N | store close | look (N from 0 to 10)");
+		}
+	}
+}
