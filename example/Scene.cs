@@ -26,7 +26,7 @@ public static class Scene {
 
 	static void Menu() {
 		Logo(null);
-		AudioSource musica = Oggetto("musica", 0f, 0f, null, typeof(AudioSource)).GetComponent<AudioSource>();
+		AudioSource musica = Oggetto("musica menu", 0f, 0f, null, typeof(AudioSource)).GetComponent<AudioSource>();
 		musica.clip = Clip("menu", 2);
 		musica.loop = true;
 		musica.Play();
@@ -146,11 +146,11 @@ public static class Scene {
 
 	static Sprite Immagine(string nome) => new Sprite { name = nome };
 
-	/// <summary>One second at 8000 Hz: silent, or a square wave of amplitude 0.5 for an eighth of each beat.</summary>
+	/// <summary>One second at 8000 Hz: silent, or a square wave of amplitude 0.5 for the first half of each beat.</summary>
 	static AudioClip Clip(string nome, int battiti) {
 		float[] campioni = new float[8000];
 		for (int i = 0; battiti > 0 && i < campioni.Length; i++) {
-			campioni[i] = i % (8000 / battiti) < 1000 ? (i % 2 == 0 ? 0.5f : -0.5f) : 0f;
+			campioni[i] = i % (8000 / battiti) < 4000 / battiti ? (i % 2 == 0 ? 0.5f : -0.5f) : 0f;
 		}
 		AudioClip c = AudioClip.Create(nome, campioni.Length, 1, 8000, false);
 		c.SetData(campioni, 0);

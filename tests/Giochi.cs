@@ -40,6 +40,25 @@ public class Giochi {
 
 	static GameObject Trova(string nome) => GameObject.Find(nome);
 
+	/// <summary>A phone that has seen the notice, with these saved values.</summary>
+	void Salvati(string chiave, int valore) {
+		Environment.SetEnvironmentVariable("GAME_DATA", cartella);
+		PlayerPrefs.SetInt("fattoprimavolta", 0);
+		PlayerPrefs.SetInt(chiave, valore);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>The lowest and highest a value reaches over a second of game time.</summary>
+	static (float, float) Escursione(Func<float> valore) {
+		float min = float.MaxValue, max = float.MinValue;
+		for (int i = 0; i < 60; i++) {
+			Motore.Passo();
+			min = Math.Min(min, valore());
+			max = Math.Max(max, valore());
+		}
+		return (min, max);
+	}
+
 	void AlMenu() {
 		Avvia();
 		Fai("wait 7");
@@ -135,5 +154,137 @@ public class Giochi {
 		Lancia(true);
 		Fai("back", "wait 1");
 		Assert.Equal("1", Trova("risultati").GetComponentInChildren<TextMesh>().text);
+	}
+
+	[Fact]
+	public void IlMenuMostraIlRecordGiraEPulsaConLaMusica() {
+		Salvati("migliorPunteggio", 7);
+		Avvia();
+		Fai("wait 1");
+		Assert.Null(Trova("play"));
+		Fai("wait 2");
+		Transform pannello = Trova("migliore").transform;
+		Assert.Equal("7", Trova("punteggio migliore").GetComponent<TextMesh>().text);
+		Assert.Equal(1f, pannello.position.y, 0);
+		Assert.NotNull(Trova("play"));
+		float giro = pannello.rotation.gradiZ;
+		(float piccolo, float grande) = Escursione(() => pannello.localScale.x);
+		Assert.InRange(grande - piccolo, 0.005f, 0.034f);
+		Assert.NotEqual(giro, pannello.rotation.gradiZ);
+		Motore.Carica("menu");
+		Assert.Single(uscita.ToString().Split('\n'), r => r.StartsWith("ad: BannerView"));
+	}
+
+	[Fact]
+	public void UnBannerCheNonSiCaricaRiprovaUnaVoltaSola() {
+		Avvia();
+		Motore.Scena("prova", () => new GameObject("banner", typeof(banner)).GetComponent<banner>().unitID = string.Empty);
+		Motore.Carica("prova");
+		Assert.Equal(2, Fai("wait 1").Split('\n').Count(r => r == "ad: BannerView failed to load"));
+	}
+
+	[Fact]
+	public void IlPulsanteMusicaSpegneERicordaLAudio() {
+		AlMenu();
+		Fai("click musica");
+		Assert.Equal(0f, AudioListener.volume);
+		Avvia();
+		Assert.Contains("musica (0.00, -3.50) sprite spenta", Fai("wait 3", "look"));
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Contains("sprite accesa", Fai("click musica", "look"));
+		Assert.Equal(1f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void PlayPassaPerLIntermezzoEArrivaAlLivello() {
+		AlMenu();
+		Assert.Contains("scene: intermezzo", Fai("click play"));
+		float y = Trova("logo").transform.position.y;
+		Assert.DoesNotContain("scene: livello", Fai("wait 0.7"));
+		Assert.True(Trova("logo").transform.position.y < y);
+		Assert.Contains("scene: livello", Fai("wait 0.5"));
+	}
+
+	[Fact]
+	public void OgniCinquePuntiUnaStellaCheValeCinquePunti() {
+		InGioco();
+		Fai("wait 1");
+		for (int i = 0; i < 5; i++) {
+			Lancia(true);
+		}
+		Assert.Equal("1", Trova("stelle").GetComponent<Text>().text);
+		Assert.Equal(0f, gestionePunti.istanza.stellina.fillAmount);
+		Assert.Single(uscita.ToString().Split('\n'), r => r == "sound: record");
+		Lancia(false);
+		Assert.Equal("10", Trova("risultati").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(" = 5 points!", Trova("stelle finali").GetComponent<Text>().text);
+		Assert.Equal(1, Pref("totaleStelline"));
+		Assert.Equal(10, Pref("migliorPunteggio"));
+	}
+
+	[Fact]
+	public void IPulsantiDeiRisultatiCondividonoRigiocanoETornanoAlMenu() {
+		InGioco();
+		Fai("wait 1");
+		Lancia(false);
+		Assert.Contains("startActivity: setAction=ACTION_SEND | EXTRA_STREAM=file://" + cartella, Fai("click share"));
+		Assert.Contains("EXTRA_TEXT=Just realized a score of 0", uscita.ToString());
+		byte[] png = File.ReadAllBytes(Directory.GetFiles(cartella, "*.png").Single());
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
+		Assert.Contains("scene: livello", Fai("click replay"));
+		Fai("wait 1");
+		Lancia(false);
+		Assert.Contains("scene: intermezzo", Fai("click indietro"));
+		Assert.Contains("scene: menu", Fai("wait 2"));
+	}
+
+	[Fact]
+	public void IlPulsanteClassificaMostraLaClassifica() {
+		AlMenu();
+		Assert.Contains("Play Games leaderboard LEADERBOARD_ID", Fai("click classifica"));
+	}
+
+	[Fact]
+	public void IlPulsanteEsciChiudeIlGioco() {
+		AlMenu();
+		Assert.Contains("quit", Fai("click esci"));
+		Assert.True(Motore.uscito);
+	}
+
+	[Fact]
+	public void IlNegozioVendeLeTracceConLeStelle() {
+		Salvati("totaleStelline", 12);
+		Avvia();
+		Fai("wait 3", "click play", "wait 3");
+		Lancia(false);
+		Fai("click store");
+		Assert.Null(Trova("risultati"));
+		Assert.Contains("diamanti (0.00, 4.00) \"x 12\"", Fai("look"));
+		Assert.Contains("traccia 1 (0.00, 2.40) \"Set\"", Fai("look"));
+		Assert.Contains("sound: buzz", Fai("store buy 4"));
+		Assert.True(Trova("diamanti").GetComponent<Animation>().isPlaying);
+		Assert.False(PlayerPrefs.HasKey("sbloccata4"));
+		Assert.Equal(12, Pref("totaleStelline"));
+		Assert.Contains("sound: traccia2", Fai("store buy 2"));
+		Assert.Equal(2, Pref("totaleStelline"));
+		Assert.Equal(2, Pref("musicaAttuale"));
+		Assert.NotNull(Trova("spunta 2"));
+		Assert.Contains("sound: traccia3", Fai("store play 3"));
+		Fai("store buy 1", "store close");
+		Assert.Equal(1, Pref("musicaAttuale"));
+		Assert.NotNull(Trova("risultati"));
+		Assert.Contains("sound: traccia1", Fai("click replay"));
+	}
+
+	[Fact]
+	public void LaCorniceSegueLaMusicaEIRisultatiPulsano() {
+		InGioco();
+		(float piano, float forte) = Escursione(() => colorecornice.pitch);
+		Assert.True(piano < colorecornice.sogliola && forte >= colorecornice.sogliola);
+		Lancia(false);
+		Fai("wait 3");
+		Transform risultati = Trova("risultati").transform;
+		(float piccolo, float grande) = Escursione(() => risultati.localScale.x);
+		Assert.InRange(grande - piccolo, 0.005f, 0.034f);
 	}
 }
