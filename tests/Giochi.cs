@@ -72,7 +72,7 @@ public class Giochi {
 	/// <summary>Waits for the hole to be over the ball (or far from it), then throws.</summary>
 	void Lancia(bool centra) {
 		for (int i = 0; i < 2000; i++) {
-			float dx = Mathf.Abs(GameObject.FindGameObjectsWithTag("ostacolo").Last().transform.position.x - Trova("giocatore").transform.position.x);
+			float dx = Math.Abs(GameObject.FindGameObjectsWithTag("ostacolo").Last().transform.position.x - Trova("giocatore").transform.position.x);
 			if (centra ? dx < 0.1f : dx > 1.6f) {
 				Fai("tap", "wait 2");
 				return;

@@ -28,7 +28,10 @@ namespace UnityEngine {
 		public static bool HasKey(string chiave) => Valori().ContainsKey(chiave);
 		public static int GetInt(string chiave) => Valori().TryGetValue(chiave, out int v) ? v : 0;
 		public static void SetInt(string chiave, int valore) => Valori()[chiave] = valore;
-		public static void Save() => File.WriteAllLines(file, Valori().Select(p => p.Key + "=" + p.Value));
+		public static void Save() {
+			Dictionary<string, int> v = Valori();
+			File.WriteAllLines(file, v.Select(p => p.Key + "=" + p.Value));
+		}
 	}
 
 	public enum SystemLanguage { English, Italian }

@@ -66,7 +66,6 @@ namespace UnityEngine {
 		public const float PI = MathF.PI;
 		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static float Sin(float f) => MathF.Sin(f);
-		public static float Abs(float f) => MathF.Abs(f);
 		public static float Min(float a, float b) => MathF.Min(a, b);
 		public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
 	}
