@@ -193,8 +193,9 @@ namespace UnityEngine {
 
 		/// <summary>Start before a behaviour's first Update; each message only to enabled behaviours of active objects.</summary>
 		static void Fase(string metodo) {
+			bool inizio = metodo == "Start";
 			foreach (MonoBehaviour b in Attivi<MonoBehaviour>()) {
-				if (!b.sveglio || !b.enabled || !b.gameObject.activeInHierarchy || b.avviato != (metodo != "Start")) {
+				if (!b.sveglio || !b.enabled || !b.gameObject.activeInHierarchy || b.avviato == inizio) {
 					continue;
 				}
 				b.avviato = true;
