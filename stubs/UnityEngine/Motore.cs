@@ -110,14 +110,15 @@ namespace UnityEngine {
 			}
 			foreach (Invito i in inviti.ToArray()) {
 				while (inviti.Contains(i) && Time.tempo >= i.quando - 1e-6) {
-					if (i.ogni > 0f && !i.chi.gameObject.distrutto) {
-						i.quando += i.ogni;
-					} else {
+					if (i.chi.gameObject.distrutto || i.ogni <= 0f) {
 						inviti.Remove(i);
+					} else {
+						i.quando += i.ogni;
 					}
-					if (!i.chi.gameObject.distrutto) {
-						Chiama(i.chi, i.metodo);
+					if (i.chi.gameObject.distrutto) {
+						break;
 					}
+					Chiama(i.chi, i.metodo);
 				}
 			}
 			Fase("LateUpdate");

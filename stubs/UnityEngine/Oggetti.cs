@@ -63,9 +63,10 @@ namespace UnityEngine {
 		public T GetComponentInChildren<T>() {
 			T c = GetComponent<T>();
 			foreach (Transform figlio in transform.figli.Where(f => f.gameObject.attivo)) {
-				if (c == null) {
-					c = figlio.gameObject.GetComponentInChildren<T>();
+				if (c != null) {
+					break;
 				}
+				c = figlio.gameObject.GetComponentInChildren<T>();
 			}
 			return c;
 		}
@@ -129,7 +130,7 @@ namespace UnityEngine {
 
 	public class WaitForEndOfFrame { }
 
-	/// <summary>Children follow their parent's position and turn; the parent's scale and turn do not move them.</summary>
+	/// <summary>Children follow their parent's position and add its turn to their own; the parent's scale and turn do not move them.</summary>
 	public class Transform : Component {
 		Transform genitore;
 		internal List<Transform> figli = new List<Transform>();
