@@ -88,6 +88,11 @@ public class gestionePunti : MonoBehaviour {
 		inter.LoadAd(request);
 	}
 
+	// Each load of the level makes its own interstitial, so it is released with the level.
+	void OnDestroy() {
+		inter.Destroy ();
+	}
+
 	void Update() {
 		if (!giocofinito) {
 			if (Input.GetKeyDown (KeyCode.Escape)) {

@@ -185,50 +185,63 @@ public class pulsanti : MonoBehaviour
         // of the frame.
         yield return new WaitForEndOfFrame();
 
-        var screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
-        screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-        screenTexture.Apply();
-
-        byte[] dataToSave = screenTexture.EncodeToPNG();
-
-        // A timestamp to the second names the file, so captures within the same second overwrite
-        // each other.
-        string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-        System.IO.File.WriteAllBytes(destination, dataToSave);
-
-        // The Android share sheet is opened only on device, because the Java bridge needs the
-        // Android runtime.
-        if (!Application.isEditor)
+        try
         {
+            var screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+            screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            screenTexture.Apply();
 
-            AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+            byte[] dataToSave = screenTexture.EncodeToPNG();
+            Destroy(screenTexture);
 
-            AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+            // A timestamp to the second names the file, so captures within the same second overwrite
+            // each other.
+            string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+            System.IO.File.WriteAllBytes(destination, dataToSave);
 
-            intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+            // The Android share sheet is opened only on device, because the Java bridge needs the
+            // Android runtime.
+            if (!Application.isEditor)
+            {
 
-            AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+                AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 
-            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
+                AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
+                intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + gameLink);
+                AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
+                AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
-            intentObject.Call<AndroidJavaObject>("setType", "image/png");
+                // Other apps can't open a file:// path into this app's storage, so the picture
+                // goes out as a content:// URI from the FileProvider that Plugins/Android
+                // declares, readable by the app that receives it (1 is
+                // Intent.FLAG_GRANT_READ_URI_PERMISSION).
+                AndroidJavaClass fileProvider = new AndroidJavaClass("androidx.core.content.FileProvider");
 
-            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject uriObject = fileProvider.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", new AndroidJavaObject("java.io.File", destination));
 
-            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+                intentObject.Call<AndroidJavaObject>("addFlags", 1);
 
-            currentActivity.Call("startActivity", intentObject);
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + gameLink);
+
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
+
+                intentObject.Call<AndroidJavaObject>("setType", "image/png");
+
+                currentActivity.Call("startActivity", intentObject);
+
+            }
         }
-
-        // Cleared even in the editor, where no intent is sent, so sharing can be tried again.
-        isProcessing = false;
+        finally
+        {
+            // Cleared even in the editor, where no intent is sent, and when a call to the phone
+            // throws, so sharing can be tried again.
+            isProcessing = false;
+        }
     }
 
 

@@ -45,6 +45,8 @@ namespace GoogleMobileAds.Api {
 
 		public bool IsLoaded() => caricato;
 
+		public void Destroy() => caricato = false;
+
 		public void Show() {
 			if (caricato) {
 				Motore.Mostra("ad: " + GetType().Name + " " + unitId);

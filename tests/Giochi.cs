@@ -227,10 +227,12 @@ public class Giochi {
 		InGioco();
 		Fai("wait 1");
 		Lancia(false);
-		Assert.Contains("startActivity: setAction=ACTION_SEND | EXTRA_STREAM=file://" + cartella, Fai("click share"));
-		Assert.Contains("EXTRA_TEXT=Just realized a score of 0", uscita.ToString());
-		byte[] png = File.ReadAllBytes(Directory.GetFiles(cartella, "*.png").Single());
-		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
+		string condivisione = Fai("click share");
+		string file = Directory.GetFiles(cartella, "*.png").Single();
+		// Other apps read the picture through the FileProvider, not from a file:// path.
+		Assert.Contains("addFlags=1 | EXTRA_STREAM=content://" + Application.identifier + ".fileprovider/" + Path.GetFileName(file), condivisione);
+		Assert.Contains("EXTRA_TEXT=Just realized a score of 0", condivisione);
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
 		Assert.Contains("scene: livello", Fai("click replay"));
 		Fai("wait 1");
 		Lancia(false);

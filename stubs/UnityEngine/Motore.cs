@@ -55,10 +55,9 @@ namespace UnityEngine {
 
 		/// <summary>Swaps the whole scene for the named one: its builder makes the objects and sets their fields, then Awake runs.</summary>
 		public static void Carica(string nome) {
-			foreach (GameObject g in mondo) {
-				g.distrutto = true;
+			foreach (GameObject g in mondo.Where(g => g.transform.parent == null).ToArray()) {
+				Togli(g, true);
 			}
-			mondo.Clear();
 			coroutine.Clear();
 			inviti.Clear();
 			daDistruggere.Clear();
@@ -239,6 +238,9 @@ namespace UnityEngine {
 			g.inScena = false;
 			g.distrutto = distruggi;
 			mondo.Remove(g);
+			foreach (MonoBehaviour b in g.componenti.OfType<MonoBehaviour>().Where(b => distruggi && b.sveglio).ToArray()) {
+				Chiama(b, "OnDestroy");
+			}
 			foreach (Transform figlio in g.transform.figli) {
 				Togli(figlio.gameObject, distruggi);
 			}

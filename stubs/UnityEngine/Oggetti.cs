@@ -19,7 +19,10 @@ namespace UnityEngine {
 		}
 
 		public static void Destroy(Object o, float dopo = 0f) {
-			Motore.daDistruggere[(GameObject)o] = Time.tempo + dopo;
+			// A texture holds nothing here to release.
+			if (o is GameObject g) {
+				Motore.daDistruggere[g] = Time.tempo + dopo;
+			}
 		}
 	}
 

@@ -45,6 +45,9 @@ namespace UnityEngine {
 
 		public static bool isEditor => false;
 
+		/// <summary>The stand-in's own package name; Unity takes it from the player settings.</summary>
+		public static string identifier => "com.example.gioco";
+
 		public static void Quit() {
 			Motore.Mostra("quit");
 			Motore.uscito = true;
@@ -117,8 +120,9 @@ namespace UnityEngine {
 		string classe;
 		Dictionary<string, object> valori = new Dictionary<string, object>();
 
+		/// <summary>A java.io.File made from a path reads as that path, as its toString does.</summary>
 		public AndroidJavaObject(string className, params object[] args) {
-			classe = className;
+			classe = args.Length > 0 ? args[0].ToString() : className;
 		}
 
 		public T Call<T>(string metodo, params object[] args) {
@@ -130,7 +134,8 @@ namespace UnityEngine {
 			Motore.Mostra(metodo + ": " + string.Join(" | ", ((AndroidJavaObject)args[0]).valori.Select(v => v.Key + "=" + v.Value.ToString().Replace("\n", " "))));
 		}
 
-		public T CallStatic<T>(string metodo, params object[] args) => (T)(object)new AndroidJavaObject(args[0].ToString());
+		/// <summary>The one static call is FileProvider.getUriForFile(context, authority, file): a content:// URI for the file.</summary>
+		public T CallStatic<T>(string metodo, params object[] args) => (T)(object)new AndroidJavaObject("content://" + args[1] + "/" + Path.GetFileName(args[2].ToString()));
 
 		public T GetStatic<T>(string campo) => (T)(typeof(T) == typeof(string) ? campo : (object)new AndroidJavaObject(campo));
 
