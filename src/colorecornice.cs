@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class colorecornice : MonoBehaviour {
 
-    public static float pitch;
+    public static float volume;
 
     public AudioSource musica;
 
     private float[] samples;
 
-    public static float sogliola;
+    public static float soglia;
 
     private int qSamples =1024;
     
@@ -38,7 +38,7 @@ public class colorecornice : MonoBehaviour {
             }
 
             // RMS of the last 1024 output samples; for example, samples all at ±0.5 give 0.5.
-            pitch = Mathf.Sqrt(sum / qSamples);
+            volume = Mathf.Sqrt(sum / qSamples);
 
         }
 
@@ -46,7 +46,7 @@ public class colorecornice : MonoBehaviour {
         {
 
             // Muted audio counts as silence, so nothing pulses.
-            pitch = 0;
+            volume = 0;
 
         }
     }

@@ -53,7 +53,7 @@ public class gestionePunti : MonoBehaviour {
 		// musicheBg and soglieAssociate are indexed by the saved track, so both need as many
 		// entries as the store offers.
 		mus.clip = musicheBg [attuale];
-		colorecornice.sogliola=soglieAssociate[attuale];
+		colorecornice.soglia=soglieAssociate[attuale];
 		mus.Play ();
 		quanteStelline = 0;
 		velocitaMax = 0.9f;
@@ -116,7 +116,7 @@ public class gestionePunti : MonoBehaviour {
 		giocatoro.GetComponent<SpriteRenderer> ().enabled = false;
 		giocatoro.GetComponent<CircleCollider2D> ().enabled = false;
 		giocatoro.GetComponent<TrailRenderer> ().enabled = false;
-		funzionecomune ();
+		finePartita ();
 	}
 
 	public void piazzaBlocco(ostacolo os) {
@@ -141,9 +141,9 @@ public class gestionePunti : MonoBehaviour {
 			}
 		}
 		veloce=Random.Range (velocitaMin,velocitaMax);
-		GameObject prefab = Instantiate (prefabBlocco);
-		prefab.transform.position = new Vector3 (lax, lay, 0f);
-		ostacolo osta = prefab.GetComponent<ostacolo> ();
+		GameObject blocco = Instantiate (prefabBlocco);
+		blocco.transform.position = new Vector3 (lax, lay, 0f);
+		ostacolo osta = blocco.GetComponent<ostacolo> ();
 		if (os != null) {
 			osta.vecchioOstacolo = os;
 		}
@@ -160,7 +160,7 @@ public class gestionePunti : MonoBehaviour {
 		osta.velocita=veloce;
 		osta.direzione = direzione;
 		osta.gioc=giocatoro;
-		TextMesh tm = prefab.GetComponentInChildren<TextMesh>();
+		TextMesh tm = blocco.GetComponentInChildren<TextMesh>();
 		// The label shows the number of the block about to be scored, punteggio + 1.
 		tm.text=string.Empty+(punteggio+1);
 	}
@@ -243,7 +243,7 @@ public class gestionePunti : MonoBehaviour {
 		CancelInvoke("BeginShake");
 		// Sets the camera back to the origin.
 		Camera.main.transform.localPosition = Vector3.zero;
-		funzionecomune();
+		finePartita();
 		if (inter != null && inter.IsLoaded())
 		{
 			inter.Show();
@@ -258,7 +258,7 @@ public class gestionePunti : MonoBehaviour {
 		return musicheBg [quale];
 	}
 
-	private void funzionecomune() {
+	private void finePartita() {
 		// The star bonus is added to the score here, so it is counted in the saved best score, the
 		// leaderboard and the results screen. Both end paths call this exactly once because
 		// giocofinito blocks a second one.

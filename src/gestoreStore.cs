@@ -137,7 +137,7 @@ public class gestoreStore : MonoBehaviour {
 			audios.Play ();
 			// The frame color threshold follows the chosen track, and soglieAssociate must have an
 			// entry for each track index.
-			colorecornice.sogliola=gest.soglieAssociate[quale];
+			colorecornice.soglia=gest.soglieAssociate[quale];
 			testiPulsanti[quale].gameObject.SetActive (false);
 			spuntePulsanti [quale].SetActive (true);
 			aggiornaPulsanti ();
@@ -154,7 +154,7 @@ public class gestoreStore : MonoBehaviour {
 			PlayerPrefs.Save ();
 			audios.clip = gest.daiMusica (quale);
 			audios.Play ();
-			colorecornice.sogliola=gest.soglieAssociate[quale];
+			colorecornice.soglia=gest.soglieAssociate[quale];
 			aggiornaPulsanti ();
 		}
 	}

@@ -95,8 +95,8 @@ public class giocatore : MonoBehaviour {
 		}
 	}
 
-	public void cambiaColore(bool x) {
-		if (x) {
+	public void cambiaColore(bool acceso) {
+		if (acceso) {
 			s.color = coloreAcceso;
 		} else {
 			s.color = coloreSpento;

@@ -108,7 +108,7 @@ public class ruotabackground : MonoBehaviour {
                 else
                 {
 
-                    if (colorecornice.pitch>=colorecornice.sogliola)
+                    if (colorecornice.volume>=colorecornice.soglia)
                     {
 
                         iTween.ScaleUpdate(gameObject, nuovascale, 0.5f);

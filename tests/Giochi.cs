@@ -281,8 +281,8 @@ public class Giochi {
 	[Fact]
 	public void LaCorniceSegueLaMusicaEIRisultatiPulsano() {
 		InGioco();
-		(float piano, float forte) = Escursione(() => colorecornice.pitch);
-		Assert.True(piano < colorecornice.sogliola && forte >= colorecornice.sogliola);
+		(float piano, float forte) = Escursione(() => colorecornice.volume);
+		Assert.True(piano < colorecornice.soglia && forte >= colorecornice.soglia);
 		Lancia(false);
 		Fai("wait 3");
 		Transform risultati = Trova("risultati").transform;
