@@ -31,8 +31,7 @@ public class banner : MonoBehaviour
     }
     void bannerNormale()
     {
-        string ida= unitID;
-        bannerView = new BannerView(ida, AdSize.SmartBanner, AdPosition.Top);
+        bannerView = new BannerView(unitID, AdSize.SmartBanner, AdPosition.Top);
         bannerView.OnAdFailedToLoad += BannerView_OnAdFailedToLoad;
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);

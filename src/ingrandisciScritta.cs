@@ -11,18 +11,18 @@ public class ingrandisciScritta : MonoBehaviour {
     {
 
         StartCoroutine("aspe");
-        GetComponent<RectTransform>().localScale = new Vector2(0f, 0f);
-        iTween.ScaleTo(gameObject, new Vector3(1f, 1f, 1f), 0.5f);
+        GetComponent<RectTransform>().localScale = Vector3.zero;
+        iTween.ScaleTo(gameObject, Vector3.one, 0.5f);
 
     }
     IEnumerator aspe()
     {
 
         yield return new WaitForSeconds(1f);
-        iTween.ScaleTo(this.gameObject, Vector3.zero, 0.5f);
+        iTween.ScaleTo(gameObject, Vector3.zero, 0.5f);
         yield return new WaitForSeconds(0.5f);
         // Waits out the 0.5 s shrink before deactivating so the tween can finish.
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 
     }
 	

@@ -168,7 +168,7 @@ public class ruotabackground : MonoBehaviour {
     IEnumerator aspe()
     {
 
-        iTween.ScaleTo(gameObject, new Vector3(1f,1f,1f),1f);
+        iTween.ScaleTo(gameObject, Vector3.one,1f);
 
         yield return new WaitForSeconds(0.2f);
 
