@@ -36,7 +36,7 @@ public class scrittaLogo : MonoBehaviour {
 		}
 		fatto = true;
 
-		// if empyty is at the start
+		// An empty scena means the game has just started.
 		if (scena == string.Empty || scena=="menu") {
 			muoviti = true;
 		} else {

@@ -1,4 +1,4 @@
-// Each job of the game, driven as a player would: the typed commands of the start, on the scenes
+// What the game does, driven as a player would: the typed commands of the start, on the scenes
 // that example/ builds, with a fresh data folder for each test.
 using System;
 using System.IO;
